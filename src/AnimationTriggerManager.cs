@@ -596,7 +596,7 @@ public class AnimationTriggerManager : MonoBehaviour
     /// </summary>
     public void ResetAll(int _currentLevel, GameManager.World _world)
     {
-        if (_world == GameManager.World.originalWorld)
+        if (_world == GameManager.World.classic)
         {
             #region originalworld
             switch (_currentLevel)

@@ -1148,13 +1148,13 @@ public class PlayerManager : MonoBehaviour
             GetComponent<BoxCollider2D>().enabled = false;
         }
         // This world and level always restart in the submarine, facing right.
-        if (GameManager.instance.currentWorld == GameManager.World.firstWorld && GameManager.instance.currentLevel == 9)
+        if (GameManager.instance.currentWorld == GameManager.World.classic && GameManager.instance.currentLevel == 9)
         {
             SwitchControls(CurrentControls.submarine);
             transform.GetChild(3).localScale = new Vector3(1, 1, 1);
         }
 
-        if (GameManager.instance.currentWorld == GameManager.World.firstWorld)
+        if (GameManager.instance.currentWorld == GameManager.World.classic)
         {
             // These two levels restart with 0.45 oxygen instead of a full bar.
             if (GameManager.instance.currentLevel == 6 || GameManager.instance.currentLevel == 7)
