@@ -6,13 +6,8 @@ using UnityEngine;
 public class ScrollCameraAndCollider : MonoBehaviour
 {
     public float scrollSpeed;
-    Vector3 startPos;
+    public Vector3 startPos;
     bool scrolling;
-
-    void Awake()
-    {
-        startPos = transform.localPosition;
-    }
 
     public void StartScrollingCamera()
     {

@@ -7,14 +7,9 @@ public class Target : MonoBehaviour
 {
     public float moveSpeed;
     public float rotateSpeed;
-    Vector3 startPos;
+    public Vector3 startPos;
     Vector3 targetPos;
     bool rotating;
-
-    void Awake()
-    {
-        startPos = transform.localPosition;
-    }
 
     public void StartRotating(Transform target)
     {
