@@ -343,6 +343,15 @@ public static class SceneBuilder
         Obj("WaterTop", classic.GetChild(5)).AddComponent<WaterTopAnimation>().moveSpeed = 0.5f;
         Place(atm, "level7NewObjects.sideWallFallAnim").AddComponent<BoxCollider2D>().enabled = false;
         CannonScript cannon = Place(atm, "level7NewObjects.cannon").AddComponent<CannonScript>();
+        cannon.transform.localPosition = new Vector3(-4.5f, 0, 0);
+        cannon.bulletFirePos = Obj("BulletFirePos", classic.GetChild(6)).transform;
+        cannon.bulletFirePos.localPosition = new Vector3(-4.5f, -0.3f, 0);
+        cannon.upMax = Obj("CannonUpMax", classic.GetChild(6)).transform;
+        cannon.upMax.localPosition = new Vector3(-4.5f, 2f, 0);
+        cannon.downMin = Obj("CannonDownMin", classic.GetChild(6)).transform;
+        cannon.downMin.localPosition = new Vector3(-4.5f, -0.3f, 0);
+        cannon.rightMostPos = Obj("CannonRightMost", classic.GetChild(6)).transform;
+        cannon.rightMostPos.localPosition = new Vector3(4.5f, 0, 0);
         cannon.bulletToFire = Prefab("CannonBullet", "Obstacle", typeof(Rigidbody2D), typeof(BoxCollider2D), typeof(CannonBulletScript));
         cannon.bulletToFire.GetComponent<Rigidbody2D>().bodyType = RigidbodyType2D.Kinematic;
         CannonBulletScript bullet = cannon.bulletToFire.GetComponent<CannonBulletScript>();

@@ -43,9 +43,8 @@ namespace StandIn
         /// <summary>A fresh start of the player: nothing of a previous run is left.</summary>
         public static void Reset()
         {
-            foreach (GameObject go in objects)
+            foreach (GameObject go in objects.ToArray())
                 MarkDestroyed(go);
-            objects.Clear();
             invokes.Clear();
             coroutines.Clear();
             destroys.Clear();
