@@ -88,6 +88,8 @@ public class Host
 
     static object Argument(string arg, Type type)
     {
+        if (arg == null)
+            return type.IsValueType ? Activator.CreateInstance(type) : null;
         if (type == typeof(string))
             return arg;
         if (type == typeof(bool))

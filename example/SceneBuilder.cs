@@ -156,9 +156,9 @@ public static class SceneBuilder
         classic = Obj("ClassicWorld", null).transform;
         newWorld = Obj("NewWorld", null).transform;
         for (int i = 0; i < ClassicLevels; i++)
-            Level(classic, "ClassicLevel" + (i + 1), i == 0);
+            Level(classic, "ClassicLevel" + (i + 1), i == 0, i < ClassicLevels - 1);
         for (int i = 0; i < NewWorldLevels; i++)
-            Level(newWorld, "NewWorldLevel" + (i + 1), false);
+            Level(newWorld, "NewWorldLevel" + (i + 1), false, i < NewWorldLevels - 1);
         newWorld.gameObject.SetActive(false);
 
         Transform characters = Obj("Characters", null).transform;
@@ -339,6 +339,7 @@ public static class SceneBuilder
         for (int i = 0; i < 3; i++)
             Obj("PongBrick" + (i + 1), classic.GetChild(4), typeof(BoxCollider2D), typeof(SpriteRenderer)).transform.localPosition = new Vector3(-1f + i, 2.5f, 0);
 
+        Place(atm, "w1Level5Objects.redLaser", typeof(BoxCollider2D));
         Place(atm, "level6NewObjects.waterVerticalFollow").AddComponent<WaterVerticalFollow>().speed = 1f;
         Obj("WaterTop", classic.GetChild(5)).AddComponent<WaterTopAnimation>().moveSpeed = 0.5f;
         Place(atm, "level7NewObjects.sideWallFallAnim").AddComponent<BoxCollider2D>().enabled = false;
@@ -522,7 +523,7 @@ public static class SceneBuilder
         AddForceAtStart push = pushed.AddComponent<AddForceAtStart>();
         push.forceX = 50;
         push.forceY = 100;
-        Obj("BallRider", level22, typeof(BoxCollider2D)).AddComponent<BlockBallForce>().defaultParent = level22;
+        Obj("BallRider", level22, typeof(BoxCollider2D)).AddComponent<BlockBallForce>().defaultParent = characters;
         Obj("TestScript", level22).AddComponent<testScript>();
         Obj("TestCollission", level22, typeof(BoxCollider2D)).AddComponent<testcollission>();
     }
@@ -570,17 +571,21 @@ public static class SceneBuilder
         return bar;
     }
 
-    static void Level(Transform world, string name, bool active)
+    /// <summary>A level; the last of each world ends in its own way and has no finish.</summary>
+    static void Level(Transform world, string name, bool active, bool withFinish)
     {
         Transform level = Obj(name, world).transform;
         Obj("Spawn", level).transform.localPosition = new Vector3(-3f, 0, 0);
         Box("Ground", level, new Vector3(-1.5f, -0.55f, 0), new Vector2(7f, 0.5f));
         Box("LeftWall", level, new Vector3(-5.25f, 1f, 0), new Vector2(0.5f, 4f));
         Box("RightWall", level, new Vector3(5.25f, 1f, 0), new Vector2(0.5f, 4f));
-        GameObject finish = Obj("Finish", level, typeof(BoxCollider2D));
-        finish.tag = "FinishTag";
-        finish.GetComponent<BoxCollider2D>().isTrigger = true;
-        finish.transform.localPosition = new Vector3(4.5f, 0, 0);
+        if (withFinish)
+        {
+            GameObject finish = Obj("Finish", level, typeof(BoxCollider2D));
+            finish.tag = "FinishTag";
+            finish.GetComponent<BoxCollider2D>().isTrigger = true;
+            finish.transform.localPosition = new Vector3(4.5f, 0, 0);
+        }
         level.gameObject.SetActive(active);
     }
 

@@ -461,6 +461,8 @@ public class GameManager : MonoBehaviour
 
     public void GameOverW2EndLevel()
     {
+        isGameOver = true;
+        CancelInvoke("ShowFinalTextLater");
         continueButton.SetActive(false);
         UIManager._instance.StartGameOver();
     }

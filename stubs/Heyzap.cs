@@ -1,6 +1,6 @@
 // Stand-in for the Heyzap ad SDK: nothing is shown or paid. Fetch makes an ad available; Show uses
 // it, and the listener hears "show", for a rewarded ad "incentivized_result_complete", then "hide";
-// with no ad fetched it hears "failed". Each state is printed as one line.
+// with no ad fetched it hears "failed". A rewarded ad closed early (a test's own call) is incomplete. Each state is printed as one line.
 using System;
 using StandIn;
 
@@ -25,6 +25,8 @@ namespace Heyzap
         readonly bool rewarded;
         internal Action<string, string> listener;
         internal bool available;
+        /// <summary>Whether a rewarded ad is watched to the end (a player may close it early).</summary>
+        internal bool completes = true;
 
         AdUnit(string kind, bool rewarded)
         {
@@ -38,6 +40,7 @@ namespace Heyzap
             {
                 u.listener = null;
                 u.available = false;
+                u.completes = true;
             }
         }
 
@@ -57,7 +60,7 @@ namespace Heyzap
             available = false;
             Deliver("show");
             if (rewarded)
-                Deliver("incentivized_result_complete");
+                Deliver(completes ? "incentivized_result_complete" : "incentivized_result_incomplete");
             Deliver("hide");
         }
 

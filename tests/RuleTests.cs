@@ -1,0 +1,338 @@
+using Heyzap;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>The rules the jobs rest on, related cases together.</summary>
+public class RuleTests : GameTest
+{
+    void FinishLevels(int count)
+    {
+        for (int i = 0; i < count; i++)
+            Run("touch Finish", "wait 0.1");
+    }
+
+    [Fact]
+    public void EveryThirdDeathTriesAVideoThenAnInterstitialThenARestart()
+    {
+        Run("tap GameManager SetupGame classic");
+        Die();
+        Die();
+        Assert.False(Printed("[ad] HZVideoAd show"));
+        Die();
+        Assert.True(Printed("[ad] HZVideoAd show"));
+
+        // The video ad was used; a fetched interstitial stands in for it.
+        HZInterstitialAd.Fetch();
+        Die();
+        Die();
+        Run("touch Saw Obstacle", "wait 1");
+        Assert.True(Find("CommercialBreak").activeSelf);
+        Run("wait 1", "leave Saw");
+        Assert.True(Printed("[ad] HZInterstitialAd show"));
+        Assert.Contains("running=True gameOver=False timeScale=0", host.Show());
+        Run("tap UIManager ResumeGame");
+
+        // With neither ad, the level restarts at once.
+        Die();
+        Die();
+        output.Clear();
+        Run("touch Saw Obstacle", "wait 1");
+        Assert.False(Find("CommercialBreak").activeSelf);
+        Assert.False(Printed("[ad]"));
+        Assert.Contains("lives=6 running=True gameOver=False timeScale=1", host.Show());
+    }
+
+    [Fact]
+    public void OutOfLivesWithAdsRemovedEndsWithoutContinue()
+    {
+        PlayerPrefs.SetString("RemoveAds", "Yes");
+        Relaunch();
+        Run("tap GameManager SetupGame classic");
+        Assert.Equal(30, LivesManager.instance.currentLives);
+        for (int i = 0; i < 30; i++)
+            Die();
+        Assert.False(Printed("[ad] HZVideoAd show"));
+        Assert.Contains("lives=0 running=False gameOver=True timeScale=1 screens=[GameOver]", host.Show());
+        Assert.False(Find("ContinueButton").activeSelf);
+    }
+
+    [Fact]
+    public void AdsForcedOnAllDevicesKeepFifteenLives()
+    {
+        PlayerPrefs.SetString("RemoveAds", "Yes");
+        Relaunch();
+        GameManager.instance.showAdsOnAllDevices = true;
+        Run("tap LivesManager UpdateLivesAfterIAP");
+        Assert.Equal(15, LivesManager.instance.currentLives);
+        Assert.True(Find("LivesBar15").activeSelf);
+    }
+
+    [Fact]
+    public void ContinueWithoutAnAdOrWithAnUnfinishedOne()
+    {
+        Run("tap GameManager SetupGame classic");
+        for (int i = 0; i < 15; i++)
+            Die();
+        AdUnit.incentivized.completes = false;
+        Run("tap GameOver OnClickContinue", "wait 0.1");
+        Assert.Contains("message=\"Something went wrong.", host.Show());
+        Assert.Contains("screens=[GameOver,GenericMessage]", host.Show());
+        Assert.Equal(1, UIManager._instance.gameOverScreen.noOfChancesLeftToUseContinue);
+
+        // The ad was used up: no ad, the message, and the screen stays.
+        Run("tap GameOver OnClickContinue", "wait 0.1");
+        Assert.Contains("message=\"Sorry, Video is not available", host.Show());
+        Assert.Contains("lives=0", host.Show());
+        Assert.False(Find("Loading").activeSelf);
+        Assert.True(Find("GameOver").activeSelf);
+    }
+
+    [Fact]
+    public void CharacterLocks()
+    {
+        for (int id = 0; id < 3; id++)
+        {
+            Run("tap CharacterSelection SelectACharacter " + id);
+            Assert.Equal("Character" + (id + 1), GameManager.instance.player.name);
+        }
+        foreach (int id in new[] { 3, 4, 5 })
+        {
+            Run("tap UIManager ToggleInfoPopupUnlockCharacters false", "tap CharacterSelection SelectACharacter " + id);
+            Assert.True(Find("InfoPopupUnlockCharacters").activeSelf);
+            Assert.Equal("Character3", GameManager.instance.player.name);
+        }
+
+        PlayerPrefs.SetString("UnlockedPewDiePiew", "true");
+        Relaunch();
+        Assert.False(Find("CharacterEntry5/Lock").activeSelf);
+        Assert.True(Find("CharacterEntry4/Lock").activeSelf);
+        Run("tap CharacterSelection SelectACharacter 5");
+        Assert.Equal("Character6", GameManager.instance.player.name);
+        Run("tap CharacterSelection SelectACharacter 4");
+        Assert.Equal("Character6", GameManager.instance.player.name);
+
+        PlayerPrefs.SetString("RemoveAds", "Yes");
+        Relaunch();
+        Assert.False(Find("CharacterEntry3/Lock").activeSelf);
+        Assert.True(Get<Button>("CharacterEntry4/SelectButton").interactable);
+        Run("tap CharacterSelection SelectACharacter 4");
+        Assert.Equal("Character5", GameManager.instance.player.name);
+    }
+
+    [Fact]
+    public void CoyoteTimeAndTheLateJumpBuffer()
+    {
+        // The ground ends at x = 2: the player walks off it.
+        Run("tap GameManager SetupGame classic", "tap GameManager RightButtonDown", "wait 2.4");
+        Assert.False(Player.grounded);
+        Run("tap GameManager RightButtonUp", "tap GameManager JumpButtonDown");
+        Assert.Equal(4.5f, Player.GetComponent<Rigidbody2D>().velocity.y);
+
+        Run("tap UIManager ReloadGame", "tap GameManager SetupGame classic", "tap GameManager RightButtonDown", "wait 2.7",
+            "tap GameManager RightButtonUp", "tap GameManager JumpButtonDown");
+        Assert.Equal(0f, Player.GetComponent<Rigidbody2D>().velocity.y);
+
+        // The late press is kept while jump is held, and jumps on the first grounded frame.
+        Run("tap GameManager LeftButtonDown", "wait 0.5");
+        Assert.True(Player.grounded);
+        Assert.Equal(4.5f, Player.GetComponent<Rigidbody2D>().velocity.y);
+
+        // Let go before landing, and nothing is kept.
+        Run("tap UIManager ReloadGame", "tap GameManager SetupGame classic", "tap GameManager RightButtonDown", "wait 2.7",
+            "tap GameManager RightButtonUp", "tap GameManager JumpButtonDown", "tap GameManager JumpButtonUp", "tap GameManager LeftButtonDown", "wait 0.5");
+        Assert.True(Player.grounded);
+        Assert.Equal(0f, Player.GetComponent<Rigidbody2D>().velocity.y);
+    }
+
+    [Fact]
+    public void WallRaysStopMovementTowardsTheWallOnly()
+    {
+        Run("tap GameManager SetupGame classic", "tap GameManager LeftButtonDown", "wait 2");
+        float x = Player.transform.position.x;
+        Assert.InRange(x, -4.75f, -4.65f);
+        Run("wait 0.5");
+        Assert.Equal(x, Player.transform.position.x);
+        Run("tap GameManager LeftButtonUp", "tap GameManager RightButtonDown", "wait 0.5");
+        Assert.True(Player.transform.position.x > x + 1);
+    }
+
+    [Fact]
+    public void IceOfLevelTwelveSlidesFurtherThanLevelEleven()
+    {
+        float Slide(string trigger)
+        {
+            Run("tap UIManager ReloadGame", "tap GameManager SetupGame classic", "touch " + trigger + " GameTrigger",
+                "tap GameManager RightButtonDown", "wait 1", "tap GameManager RightButtonUp");
+            float released = Player.transform.position.x;
+            Run("wait 2");
+            return Player.transform.position.x - released;
+        }
+        float eleven = Slide("L_11SetOnIce");
+        float twelve = Slide("L_12SetOnIce");
+        Assert.InRange(eleven, 0.4f, 0.55f);
+        Assert.InRange(twelve, 1f, 1.2f);
+
+        // Crouching on ice: no new direction is taken, and the slide dies down.
+        Run("tap GameManager CrouchButtonDown", "tap GameManager LeftButtonDown", "wait 1");
+        Assert.False(Player.leftButtonPressed);
+        Assert.True(Player.crouchBoxCollider.enabled);
+    }
+
+    [Fact]
+    public void OxygenRunsOutOnce()
+    {
+        Run("tap GameManager TestModePlayLevel TestClassicLevel6", "touch L_7DecrementOxygen", "leave L_7DecrementOxygen", "wait 10.1");
+        Assert.Equal(14, LivesManager.instance.currentLives);
+        Assert.True(Player.dead);
+        Run("wait 0.5");
+        Assert.Equal(14, LivesManager.instance.currentLives);
+        Assert.Single(output.FindAll(l => l.Contains("No oxygen")));
+    }
+
+    [Fact]
+    public void PromoCounterOverSeveralLaunches()
+    {
+        int shown = 0;
+        for (int launch = 2; launch <= 14; launch++)
+        {
+            Relaunch();
+            if (Find("HIAPopUp").activeSelf)
+            {
+                shown++;
+                Assert.Contains(launch, new[] { 3, 8 });
+            }
+        }
+        Assert.Equal(2, shown);
+        Assert.Equal(2, PlayerPrefs.GetInt("TimesPromoShown"));
+    }
+
+    [Fact]
+    public void LevelFourTriggersWorkOnlyInOrder()
+    {
+        Run("tap GameManager SetupGame classic");
+        FinishLevels(3);
+        Animator ball = Get<Animator>("level4Objects.ballAnim");
+        Run("touch L4BallShowsUp GameTrigger", "touch L4BallMoveTowardsRight GameTrigger");
+        Assert.Equal("", ball.state);
+        Run("touch L4StartMovingGround GameTrigger", "touch L4BallShowsUp GameTrigger");
+        Assert.Equal("MovingBallLeft", ball.state);
+        Assert.Equal("Moving", Get<Animator>("level4Objects.movingGroundAnim").state);
+        Run("tap level4Objects.ballAnim TriggerAnEventWhenBallReachedLeftEnd");
+        Assert.True(Find("level4Objects.StartMovingBallTowardsRightTrigger").activeSelf);
+        Run("touch L4BallMoveTowardsRight GameTrigger");
+        Assert.Equal("MovingBalRight", ball.state);
+        Assert.Equal("FallingWall", Get<Animator>("level4Objects.fallingWallAnim").state);
+        Assert.Equal(3, AnimationTriggerManager.instance.level4Objects.currentTriggersActivated);
+    }
+
+    [Fact]
+    public void TheEightWhiteTriggersOfW1L15()
+    {
+        Run("tap GameManager SetupGame classic");
+        FinishLevels(14);
+        for (int i = 1; i <= 7; i++)
+            Run("touch w1Level15Objects.whiteTriggerManager/" + i);
+        Run("touch w1Level15Objects.whiteTriggerManager/7");
+        GameObject bricks = Find("w1Level15Objects.whiteTriggerManager.bricksToDisappear");
+        Assert.True(bricks.activeSelf);
+        Run("touch w1Level15Objects.whiteTriggerManager/8");
+        Assert.False(bricks.activeSelf);
+        Die();
+        Assert.True(bricks.activeSelf);
+    }
+
+    [Fact]
+    public void DeathOnTheNewWorldEndLevelIsAGameOverWithoutContinue()
+    {
+        Run("tap GameManager SetupGame new");
+        FinishLevels(23);
+        Run("tap EndButtons SelfDestruct", "wait 0.5", "touch Saw Obstacle", "wait 6");
+        Assert.Contains("lives=15 running=True gameOver=True timeScale=1 screens=[GameOver]", host.Show());
+        Assert.False(Find("ContinueButton").activeSelf);
+        Assert.Equal(RigidbodyType2D.Static, Player.GetComponent<Rigidbody2D>().bodyType);
+        Assert.True(Player.dead);
+        Assert.Equal("Error!!!", GameManager.instance.endText.text);
+    }
+
+    [Fact]
+    public void ResetAllPutsBackEveryLevelOfBothWorlds()
+    {
+        GameManager.instance.testModeOn = true;
+        Run("tap GameManager SetupGame classic");
+        for (int level = 0; level < SceneBuilder.ClassicLevels; level++)
+        {
+            Die();
+            Assert.Contains("level=" + (level + 1) + " lives=", host.Show());
+            Run("touch Finish", "wait 0.1");
+        }
+        Run("tap UIManager ReloadGame", "tap GameManager SetupGame new");
+        for (int level = 0; level < SceneBuilder.NewWorldLevels - 1; level++)
+        {
+            Die();
+            Assert.Contains("world=newWorld level=" + (level + 1) + " lives=", host.Show());
+            Assert.True(GameManager.instance.gameRunning);
+            Run("touch Finish", "wait 0.1");
+        }
+        Run("tap UIManager ReloadGame");
+        Assert.Contains("world=newWorld level=1 lives=15 running=False", host.Show());
+    }
+
+    [Fact]
+    public void FinishingLevelsAppliesEachWorldsRules()
+    {
+        Run("tap GameManager SetupGame classic");
+        FinishLevels(5);
+        Assert.Equal(PlayerManager.CurrentControls.underWater, Player.currentControls);
+        FinishLevels(1);
+        Assert.Equal(0.45f, Player.GetComponent<PlayerOxygenBar>().oxygenLeft);
+        Run("touch SubmarineDock Submarine", "wait 1.6");
+        Assert.Equal(1, Find("Bombs").transform.childCount);
+        FinishLevels(4);
+        Run("wait 0.1");
+        Assert.Equal(0, Find("Bombs").transform.childCount);
+    }
+
+    [Fact]
+    public void TheModeButtonsStartTheClassicWorld()
+    {
+        Run("tap GameManager OnClick10LivesMode");
+        Assert.Contains("world=classic level=1", host.Show());
+        Assert.Contains("screens=[Gameplay]", host.Show());
+        Assert.False(GameManager.instance.canPlay10LivesMode);
+        Run("tap UIManager ReloadGame", "tap GameManager OnClick10LivesMode");
+        Assert.Contains("screens=[MainMenu]", host.Show());
+        Run("tap GameManager OnClick1LifeMode");
+        Assert.Contains("running=True", host.Show());
+    }
+
+    [Fact]
+    public void ThePauseOverrideActsOnlyWhenOn()
+    {
+        Run("tap GameManager SetupGame classic", "tap GameManager OnApplicationPause true");
+        Assert.Equal(1f, Time.timeScale);
+        Assert.Equal(1f, AudioListener.volume);
+    }
+
+    [Fact]
+    public void ThePongPlatformCarriesAndShootsAndAPongBallKills()
+    {
+        Run("tap GameManager SetupGame classic");
+        FinishLevels(4);
+        Run("touch w1Level5Objects.pongJoyStick", "tap GameManager RightButtonDown", "wait 0.5", "tap GameManager RightButtonUp");
+        GameObject platform = Find("w1Level5Objects.pongPlatform");
+        Assert.Equal(platform.transform, Player.transform.parent);
+        Assert.Equal(-3f + 1.1f, Player.transform.position.x, 1);
+        Run("tap GameManager CrouchButtonDown");
+        GameObject ball = Find("PongBall(Clone)");
+        Assert.Equal(new Vector2(1f, 3f), ball.GetComponent<Rigidbody2D>().velocity);
+        Run("tap GameManager JumpButtonDown");
+        Assert.Equal(LayerMask.NameToLayer("DoesntCollideWithPlayer"), platform.layer);
+        Run("touch PongBall(Clone)", "wait 0.2");
+        Assert.True(Player.dead);
+        Assert.Equal(14, LivesManager.instance.currentLives);
+        Run("wait 1");
+        Assert.Equal(0, platform.layer);
+        Assert.Equal(new Vector3(-2.222f, 1.271f, 0), platform.transform.localPosition);
+    }
+}
