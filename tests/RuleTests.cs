@@ -335,4 +335,77 @@ public class RuleTests : GameTest
         Assert.Equal(0, platform.layer);
         Assert.Equal(new Vector3(-2.222f, 1.271f, 0), platform.transform.localPosition);
     }
+    [Fact]
+    public void PressingButtonsLatchOrToggle()
+    {
+        Run("tap GameManager SetupGame new");
+        FinishLevels(4);
+        GameObject rotating = Find("level10Objects.rotatingBrick");
+        Run("touch PressingButton");
+        Assert.True(rotating.GetComponent<SpriteRenderer>().enabled);
+        Assert.Equal(0f, rotating.GetComponent<RotateBlockAroundBrick>().RotateSpeed);
+        Run("leave PressingButton");
+        Vector3 at = rotating.transform.position;
+        Run("wait 0.5");
+        Assert.False(rotating.GetComponent<SpriteRenderer>().enabled);
+        Assert.Equal(0.5f, Vector3.Distance(rotating.transform.position, Find("level10Objects.stillBrick").transform.position), 2);
+        Assert.NotEqual(at, rotating.transform.position);
+
+        FinishLevels(3);
+        Run("touch PressingButtonW2L10", "leave PressingButtonW2L10");
+        Assert.True(Get<Animation>("w2Level8Objects.wallFallAnim").isPlaying);
+        Assert.Equal("buttonDownAnim", Get<Animation>("PressingButtonW2L10").lastPlayed);
+        Assert.True(Get<PressingButtonScript>("PressingButtonW2L10").played);
+        Die();
+        Assert.False(Get<PressingButtonScript>("PressingButtonW2L10").played);
+    }
+
+    [Fact]
+    public void StarsShrinkTheIceBoxOncePerBrickAndTheMovingStarBreaksTheCrossedPipe()
+    {
+        Run("tap GameManager SetupGame classic");
+        FinishLevels(10);
+        Transform box = Find("w1Level11Objects.boxToScaleDown").transform;
+        Run("touch BrickWithStars1", "leave BrickWithStars1", "touch BrickWithStars1", "leave BrickWithStars1");
+        Assert.Equal(0.75f, box.localScale.y);
+        Run("touch BrickWithStars2");
+        Assert.Equal(0.5f, box.localScale.y);
+        Die();
+        Assert.Equal(1f, box.localScale.y);
+
+        Run("tap UIManager ReloadGame", "tap GameManager SetupGame new");
+        FinishLevels(13);
+        Run("touch W2L14InstantiateMovingStar GameTrigger");
+        Assert.True(Find("w2Level14Objects.activateMovingStarTrigger").activeSelf);
+        Assert.False(Find("w2Level14Objects.instantiateMovingStarTrigger").activeSelf);
+        Run("tap MovingStar(Clone) OnTriggerEnter2D MovingStarBreakPipe1");
+        _TestPipeWater water = Get<_TestPipeWater>("w2Level14Objects.testPipeWater");
+        Assert.True(water.waterPipe3Broken);
+        Assert.False(water.waterPipe1Broken);
+        Assert.False(Find("w2Level14Objects.pipeNormal3").activeSelf);
+    }
+
+    [Fact]
+    public void PlatformsAndTheBallOrbitMoveWhatTheyCarry()
+    {
+        Run("tap GameManager SetupGame new");
+        FinishLevels(17);
+        Transform platform = Find("MovingPlatformL18").transform;
+        float x = platform.localPosition.x;
+        Run("touch MovingPlatformL18", "wait 0.5");
+        Assert.Equal(platform, Player.transform.parent);
+        Assert.Equal(x - 0.5f, platform.localPosition.x, 2);
+        Run("leave MovingPlatformL18");
+        Assert.Equal("Characters", Player.transform.parent.name);
+
+        Run("tap GameManager TestModePlayLevel TestNewWorldLevel22", "wait 0.1", "tap OrbitBall StartRotating");
+        Transform ball = Find("OrbitBall").transform;
+        Transform centre = Find("OrbitCentre").transform;
+        Vector3 start = ball.position;
+        Run("wait 1");
+        Assert.NotEqual(start, ball.position);
+        Assert.Equal(Vector3.Distance(start, centre.position), Vector3.Distance(ball.position, centre.position), 3);
+        Run("key D", "wait 0.5", "unkey D");
+        Assert.Equal(1f, Find("PlatformBallGame").transform.position.x, 2);
+    }
 }
