@@ -83,11 +83,11 @@ public static class SceneBuilder
         explosion.GetComponent<BoxCollider2D>().isTrigger = true;
         GameObject ball = Prefab("Ball", "Obstacle", typeof(Animation), typeof(Rigidbody2D), typeof(BoxCollider2D));
 
-        GameManager gm = BuildCanvasAndWorld(ui, lives, share, atm, pongBall, bomb, explosion, ball);
+        BuildCanvasAndWorld(ui, lives, share, atm, pongBall, bomb, explosion, ball);
         Fill();
     }
 
-    static GameManager BuildCanvasAndWorld(UIManager ui, LivesManager lives, NativeShare share, AnimationTriggerManager atm,
+    static void BuildCanvasAndWorld(UIManager ui, LivesManager lives, NativeShare share, AnimationTriggerManager atm,
         GameObject pongBall, GameObject bomb, GameObject explosion, GameObject ball)
     {
         // The canvas and its panels.
@@ -176,7 +176,6 @@ public static class SceneBuilder
         oxygenBar.SetActive(false);
         share.characterForSharing = Obj("CharacterForSharing", null, typeof(SpriteRenderer));
         share.characterForSharing.SetActive(false);
-        return gmScene;
     }
 
     static GameManager BuildCharactersAndManager(Transform characters, AnimationTriggerManager atm, GameObject pongBall,
@@ -192,7 +191,6 @@ public static class SceneBuilder
             go.transform.localScale = new Vector3(0.7f, 0.7f, 1);
             go.AddComponent<Rigidbody2D>().gravityScale = 1.4f;
             go.AddComponent<BoxCollider2D>().size = new Vector2(0.5f, 0.9f);
-            PlayerManager pm = null;
             BoxCollider2D normal = go.AddComponent<BoxCollider2D>();
             BoxCollider2D crouch = go.AddComponent<BoxCollider2D>();
             BoxCollider2D swim = go.AddComponent<BoxCollider2D>();
@@ -216,7 +214,7 @@ public static class SceneBuilder
             GameObject body = Obj("Body", go.transform, typeof(SpriteRenderer));
             body.AddComponent<RendererSortingLayer>().SortLayer = 5;
 
-            pm = go.AddComponent<PlayerManager>();
+            PlayerManager pm = go.AddComponent<PlayerManager>();
             pm.jumpForce = 4.5f;
             pm.jumpTime = 0.35f;
             pm.whatIsGround = LayerMask.GetMask("Ground");
@@ -378,6 +376,7 @@ public static class SceneBuilder
         PressingButton("PressingButton", newWorld.GetChild(4));
 
         SpikeBallMoveTowardsPlayer spikeBall = Place(atm, "w1Level8Objects.spikeBallMoveAnim").AddComponent<SpikeBallMoveTowardsPlayer>();
+        spikeBall.transform.position = new Vector3(-1.122f, -0.528f, 0f);
         spikeBall.speed = 1.5f;
         spikeBall.rotateSpeed = 360f;
         GameObject submarine = Place(atm, "w1Level8Objects.submarineEmpty", typeof(BoxCollider2D));

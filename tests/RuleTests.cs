@@ -408,4 +408,45 @@ public class RuleTests : GameTest
         Run("key D", "wait 0.5", "unkey D");
         Assert.Equal(1f, Find("PlatformBallGame").transform.position.x, 2);
     }
+    [Fact]
+    public void TrapsThatChaseThePlayerStopAndGoBackOnARestart()
+    {
+        Run("tap GameManager SetupGame classic");
+        FinishLevels(2);
+        Transform brick = Find("level3Objects.rotatingBrick").transform;
+        Run("touch L3StartRotatingBrick GameTrigger", "wait 0.5");
+        Assert.Equal(Vector3.Distance(new Vector3(0, 1.5f, 0), Player.transform.position) - 1.5f, Vector3.Distance(brick.position, Player.transform.position), 2);
+        Die();
+        Assert.Equal(new Vector3(0, 1.5f, 0), brick.localPosition);
+
+        FinishLevels(5);
+        Transform ball = Find("w1Level8Objects.spikeBallMoveAnim").transform;
+        Run("touch L_8SpikeMove GameTrigger", "tap w1Level8Objects.spikeBallMoveAnim StartFollowing", "wait 0.5");
+        Assert.True(Get<Animation>("w1Level8Objects.spikeBallMoveAnim").isPlaying);
+        Assert.Equal(-1.122f - 0.75f, ball.position.x, 2);
+        Die();
+        Run("wait 0.5");
+        Assert.Equal(new Vector3(-1.122f, -0.528f, 0f), ball.position);
+
+        FinishLevels(1);
+        Run("touch L_9StartScrollingCamera GameTrigger", "wait 1");
+        Assert.Equal(0.5f, Camera.main.transform.position.x, 2);
+        Assert.Equal(0.5f, Find("w1Level9Objects.scrollCameraObject").transform.position.x, 2);
+        Die();
+        Assert.Equal(new Vector3(0, 0, -10f), Camera.main.transform.position);
+    }
+
+    [Fact]
+    public void SoundsPlayOnlyWhileTheirSettingIsOn()
+    {
+        PlayerPrefs.SetString("IsSoundOn", "No");
+        PlayerPrefs.SetString("IsMusicOn", "No");
+        Run("tap GameManager SetupGame classic", "tap GameManager JumpButtonDown", "tap GameManager RightButtonDown", "wait 0.2");
+        Assert.False(Printed("[sound]"));
+        PlayerPrefs.SetString("IsSoundOn", "Yes");
+        Run("wait 0.2", "tap GameManager JumpButtonDown");
+        Assert.Single(output.FindAll(l => l.Contains("[sound] SoundManager.walkClip")));
+        Assert.True(Printed("[sound] SoundManager.jumpSound"));
+        Assert.False(Printed("[sound] SoundManager.mainMusic"));
+    }
 }
