@@ -63,6 +63,11 @@ public class Host
         {
             Engine.Print("[host] " + (e is IndexOutOfRangeException ? "missing words in: " + line : e.Message));
         }
+        catch (Exception e)
+        {
+            // As the engine does, a script's fault is logged and play goes on.
+            Engine.Print("[error] " + e);
+        }
         return true;
     }
 

@@ -33,7 +33,10 @@ public abstract class GameTest : IDisposable
     protected void Run(params string[] lines)
     {
         foreach (string line in lines)
+        {
             host.Run(line);
+            Assert.DoesNotContain(output, l => l.StartsWith("[error]"));
+        }
     }
 
     protected static GameObject Find(string name)
