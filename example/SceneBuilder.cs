@@ -320,7 +320,9 @@ public static class SceneBuilder
         target.transform.localPosition = target.startPos = new Vector3(0, 1.5f, 0);
         target.moveSpeed = 3f;
         target.rotateSpeed = 360f;
-        Place(atm, "level3Objects.spikeLeft").GetComponent<MoveObjectTowardsPosition>().speed = 2f;
+        MoveObjectTowardsPosition spikeLeft = Place(atm, "level3Objects.spikeLeft").GetComponent<MoveObjectTowardsPosition>();
+        spikeLeft.speed = 2f;
+        spikeLeft.transform.localPosition = new Vector3(-3.852f, 0.388f, 0f);
         Transform wall = Place(atm, "level4Objects.fallingWallAnim").transform;
         for (int i = 0; i < 6; i++)
             Obj("WallPiece" + (i + 1), wall, typeof(BoxCollider2D));
@@ -339,7 +341,9 @@ public static class SceneBuilder
 
         Place(atm, "w1Level5Objects.redLaser", typeof(BoxCollider2D));
         Place(atm, "level6NewObjects.waterVerticalFollow").AddComponent<WaterVerticalFollow>().speed = 1f;
-        Obj("WaterTop", classic.GetChild(5)).AddComponent<WaterTopAnimation>().moveSpeed = 0.5f;
+        WaterTopAnimation waterTop = Obj("WaterTop", classic.GetChild(5)).AddComponent<WaterTopAnimation>();
+        waterTop.moveSpeed = 0.5f;
+        waterTop.endX = 1f;
         Place(atm, "level7NewObjects.sideWallFallAnim").AddComponent<BoxCollider2D>().enabled = false;
         CannonScript cannon = Place(atm, "level7NewObjects.cannon").AddComponent<CannonScript>();
         cannon.transform.localPosition = new Vector3(-4.5f, 0, 0);
@@ -440,7 +444,7 @@ public static class SceneBuilder
         PressingButton("PressingButtonW2L10", brickWithButton.transform);
 
         Place(atm, "w2Level12Objects.bricksFallAnim").AddComponent<BricksFallAnimHandler>();
-        W1L13FireBallAddForce fireStick = Place(atm, "w2Level13Objects.FireBallAddForceScript").AddComponent<W1L13FireBallAddForce>();
+        W1L13FireBallAddForce fireStick = Place(atm, "w2Level13Objects.FireBallAddForceScript").GetComponent<W1L13FireBallAddForce>();
         fireStick.gameObject.AddComponent<RotateCircularSpike>().rotateSpeed = 200;
         fireStick.forceX = 150;
         fireStick.forceY = 150;
@@ -576,8 +580,8 @@ public static class SceneBuilder
         Transform level = Obj(name, world).transform;
         Obj("Spawn", level).transform.localPosition = new Vector3(-3f, 0, 0);
         Box("Ground", level, new Vector3(-1.5f, -0.55f, 0), new Vector2(7f, 0.5f));
-        Box("LeftWall", level, new Vector3(-5.25f, 1f, 0), new Vector2(0.5f, 4f));
-        Box("RightWall", level, new Vector3(5.25f, 1f, 0), new Vector2(0.5f, 4f));
+        Box("LeftWall", level, new Vector3(-5.25f, 1f, 0), new Vector2(0.5f, 4f)).tag = "WallColliders";
+        Box("RightWall", level, new Vector3(5.25f, 1f, 0), new Vector2(0.5f, 4f)).tag = "WallColliders";
         if (withFinish)
         {
             GameObject finish = Obj("Finish", level, typeof(BoxCollider2D));
@@ -588,12 +592,13 @@ public static class SceneBuilder
         level.gameObject.SetActive(active);
     }
 
-    static void Box(string name, Transform parent, Vector3 position, Vector2 size)
+    static GameObject Box(string name, Transform parent, Vector3 position, Vector2 size)
     {
         GameObject go = Obj(name, parent, typeof(BoxCollider2D));
         go.layer = LayerMask.NameToLayer("Ground");
         go.transform.localPosition = position;
         go.GetComponent<BoxCollider2D>().size = size;
+        return go;
     }
 
     static GameObject Obj(string name, Transform parent, params Type[] components)

@@ -449,4 +449,40 @@ public class RuleTests : GameTest
         Assert.True(Printed("[sound] SoundManager.jumpSound"));
         Assert.False(Printed("[sound] SoundManager.mainMusic"));
     }
+    [Fact]
+    public void LevelHazardsMoveAndBreak()
+    {
+        // A bomb meeting a wall explodes, and the explosion breaks a tile.
+        Run("tap GameManager TestModePlayLevel TestClassicLevel10", "touch L_10StartDroppingBombs GameTrigger", "wait 1.6",
+            "tap Bomb(Clone) OnTriggerEnter2D ClassicLevel10/LeftWall", "wait 0.1");
+        Assert.Null(Host.FindActive("Bomb(Clone)"));
+        Run("tap w1Level10Objects.bricksThatBreakParent/BreakingTile1 OnTriggerEnter2D Explosion(Clone)");
+        Assert.False(Find("w1Level10Objects.bricksThatBreakParent/BreakingTile1").activeSelf);
+        Assert.True(Find("w1Level10Objects.bricksThatBreakParent/BreakingTile2").activeSelf);
+
+        // The spike from the left runs at the player and stops there.
+        Run("tap UIManager ReloadGame", "tap GameManager SetupGame classic");
+        FinishLevels(2);
+        Run("touch L3ActivateSpikeLeft GameTrigger", "touch L3MoveSpikeFromLeft GameTrigger", "wait 1");
+        Assert.Equal(-3f, Find("level3Objects.spikeLeft").transform.position.x, 3);
+
+        // The fire stick stops turning and throws its fire balls; a restart puts it together again.
+        Run("tap UIManager ReloadGame", "tap GameManager SetupGame new");
+        FinishLevels(5);
+        Transform spike = Find("level9Objects.extraLongSpike").transform;
+        Run("touch L9ShowExtraLongSpike GameTrigger", "wait 0.5");
+        Assert.Equal(-0.723f - 1.5f, spike.position.x, 2);
+        Run("wait 4");
+        Assert.InRange(spike.position.x, -0.73f, -0.7f);
+
+        FinishLevels(7);
+        Run("tap w2Level13Objects.brickFallToFireBallAnim StopFireStickAndBreak");
+        GameObject stick = Find("w2Level13Objects.FireBallAddForceScript");
+        Assert.Equal(0f, stick.GetComponent<RotateCircularSpike>().rotateSpeed);
+        Assert.Equal(RigidbodyType2D.Dynamic, stick.transform.GetChild(6).GetComponent<Rigidbody2D>().bodyType);
+        Assert.Equal(new Vector2(3f, 3f), stick.transform.GetChild(0).GetComponent<Rigidbody2D>().velocity);
+        Die();
+        Assert.Equal(200f, stick.GetComponent<RotateCircularSpike>().rotateSpeed);
+        Assert.Equal(RigidbodyType2D.Kinematic, stick.transform.GetChild(6).GetComponent<Rigidbody2D>().bodyType);
+    }
 }
