@@ -266,10 +266,7 @@ public static class SceneBuilder
             chars[i] = go.transform;
         }
 
-        // The objects that follow the player start on the first character; SetPlayer hands them on.
         PlayerManager first = chars[0].GetComponent<PlayerManager>();
-        ((RotateWhenNotGrounded)Get(atm, "level8Objects.platformThatRotates")).player = first;
-        ((Animation)Get(atm, "w1Level8Objects.spikeBallMoveAnim")).GetComponent<SpikeBallMoveTowardsPlayer>().playerManager = first;
 
         GameManager gm = Obj("GameManager", null).AddComponent<GameManager>();
         gm.classicWorldParent = classic;
