@@ -176,8 +176,9 @@ namespace StandIn
             if (suspended > 0 || go.destroyed)
                 return;
             bool now = go.activeInHierarchy;
-            if (now && !go.wasActive)
+            if (now)
             {
+                // Newly active, or given a component while active: whatever has not woken wakes.
                 go.wasActive = true;
                 foreach (Component c in go.components.ToArray())
                     if (c is MonoBehaviour mb && !mb.awoken && !mb.destroyed)
@@ -193,7 +194,7 @@ namespace StandIn
                             Call(mb, "OnEnable", null);
                     }
             }
-            else if (!now && go.wasActive)
+            else if (go.wasActive)
             {
                 go.wasActive = false;
                 foreach (Component c in go.components.ToArray())
@@ -204,20 +205,6 @@ namespace StandIn
                             Call(mb, "OnDisable", null);
                     }
                 coroutines.RemoveAll(co => co.owner.gameObject == go);
-            }
-            else if (now)
-            {
-                foreach (Component c in go.components.ToArray())
-                    if (c is MonoBehaviour mb && !mb.awoken)
-                    {
-                        mb.awoken = true;
-                        Call(mb, "Awake", null);
-                        if (mb.enabled && !mb.enabledState)
-                        {
-                            mb.enabledState = true;
-                            Call(mb, "OnEnable", null);
-                        }
-                    }
             }
             foreach (Transform child in go.transform.children.ToArray())
                 Refresh(child.gameObject);
