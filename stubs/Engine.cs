@@ -36,7 +36,11 @@ namespace StandIn
         public static Action<string> Output = Console.WriteLine;
         public static readonly HashSet<KeyCode> HeldKeys = new HashSet<KeyCode>();
 
+        /// <summary>A copy of the scene's objects, safe to change the scene while walking it.</summary>
         public static IEnumerable<GameObject> Objects { get { return objects.ToArray(); } }
+
+        /// <summary>The scene's objects themselves, for the stand-in's own lookups that change nothing.</summary>
+        internal static IReadOnlyList<GameObject> Live { get { return objects; } }
 
         public static void Print(string line) { Output(line); }
 

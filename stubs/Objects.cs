@@ -146,7 +146,7 @@ namespace UnityEngine
         /// <summary>The first active object with this name, or with this path of names.</summary>
         public static GameObject Find(string name)
         {
-            foreach (GameObject go in Engine.Objects)
+            foreach (GameObject go in Engine.Live)
                 if (go.activeInHierarchy && Engine.Matches(go, name))
                     return go;
             return null;

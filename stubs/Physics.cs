@@ -80,13 +80,13 @@ namespace UnityEngine
         {
             RaycastHit2D best = new RaycastHit2D();
             Vector2 d = direction.normalized;
-            foreach (GameObject go in Engine.Objects)
+            foreach (GameObject go in Engine.Live)
             {
-                if (!go.activeInHierarchy || (layerMask & (1 << go.layer)) == 0)
+                if ((layerMask & (1 << go.layer)) == 0 || !go.activeInHierarchy)
                     continue;
-                foreach (BoxCollider2D box in go.GetComponents<BoxCollider2D>())
+                foreach (Component c in go.components)
                 {
-                    if (!box.enabled)
+                    if (!(c is BoxCollider2D box) || !box.enabled)
                         continue;
                     float t = Enter(origin, d, distance, box);
                     if (t >= 0 && (best.collider == null || t < best.distance))

@@ -154,8 +154,8 @@ namespace UnityEngine
         {
             get
             {
-                foreach (GameObject go in Engine.Objects)
-                    if (go.activeInHierarchy && go.tag == "MainCamera")
+                foreach (GameObject go in Engine.Live)
+                    if (go.tag == "MainCamera" && go.activeInHierarchy)
                     {
                         Camera c = go.GetComponent<Camera>();
                         if (c != null && c.enabled)
