@@ -113,11 +113,17 @@ namespace StandIn
         {
             List<MonoBehaviour> list = new List<MonoBehaviour>();
             foreach (GameObject go in objects)
-                if (go.activeInHierarchy)
+                if (go.activeInHierarchy && !Doomed(go))
                     foreach (Component c in go.components)
                         if (c is MonoBehaviour mb)
                             list.Add(mb);
             return list;
+        }
+
+        /// <summary>Whether a Destroy of the object is already due: it neither starts nor updates.</summary>
+        static bool Doomed(GameObject go)
+        {
+            return destroys.Exists(d => d.Key == (object)go && d.Value <= Time.time + 1e-5f);
         }
 
         static void Run(List<MonoBehaviour> live, string message)

@@ -1,6 +1,8 @@
 // Stand-in for the Heyzap ad SDK: nothing is shown or paid. Fetch makes an ad available; Show uses
 // it, and the listener hears "show", for a rewarded ad "incentivized_result_complete", then "hide";
-// with no ad fetched it hears "failed". A rewarded ad closed early (a test's own call) is incomplete. Each state is printed as one line.
+// with no ad fetched it hears "failed". A rewarded ad closed early (a test's own call) is incomplete.
+// As the SDK does, interstitials are fetched by the stand-in itself, once started and again after
+// each one is shown; video and rewarded ads only when the game asks. Each state is printed as one line.
 using System;
 using StandIn;
 
@@ -10,7 +12,11 @@ namespace Heyzap
     {
         public const int FLAG_NO_OPTIONS = 0;
 
-        public static void Start(string publisherId, int options) { Engine.Print("[ad] Heyzap started"); }
+        public static void Start(string publisherId, int options)
+        {
+            Engine.Print("[ad] Heyzap started");
+            AdUnit.interstitial.Fetch();
+        }
         public static void ShowDebugLogs() { }
     }
 
@@ -62,6 +68,8 @@ namespace Heyzap
             if (rewarded)
                 Deliver(completes ? "incentivized_result_complete" : "incentivized_result_incomplete");
             Deliver("hide");
+            if (this == interstitial)
+                Fetch();
         }
 
         /// <summary>Tells the listener an ad state, as the SDK does.</summary>

@@ -143,7 +143,7 @@ public class JobTests : GameTest
     [Fact]
     public void GameOverAndContinue()
     {
-        Run("tap GameManager SetupGame classic");
+        Run("tap GameManager ResetGame", "wait 0.1", "tap GameManager SetupGame classic");
         for (int i = 0; i < 15; i++)
             Die();
         Assert.Contains("lives=0 running=False gameOver=True timeScale=0 screens=[GameOver]", host.Show());

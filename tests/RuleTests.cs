@@ -22,8 +22,7 @@ public class RuleTests : GameTest
         Die();
         Assert.True(Printed("[ad] HZVideoAd show"));
 
-        // The video ad was used; a fetched interstitial stands in for it.
-        HZInterstitialAd.Fetch();
+        // The video ad was used; the interstitial the SDK fetched itself stands in for it.
         Die();
         Die();
         Run("touch Saw Obstacle", "wait 1");
@@ -36,6 +35,7 @@ public class RuleTests : GameTest
         // With neither ad, the level restarts at once.
         Die();
         Die();
+        AdUnit.interstitial.available = false;
         output.Clear();
         Run("touch Saw Obstacle", "wait 1");
         Assert.False(Find("CommercialBreak").activeSelf);
