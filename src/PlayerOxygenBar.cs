@@ -30,8 +30,10 @@ public class PlayerOxygenBar : MonoBehaviour
         GameManager.instance.oxygenBarImage.GetComponent<Image>().fillAmount = oxygenLeft;
     }
 
+    /// <summary>A full bar that stays full: the drain stops until it is started again.</summary>
     public void FillOxygen()
     {
+        depleting = false;
         SetOxygen(1f);
     }
 

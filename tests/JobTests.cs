@@ -94,12 +94,13 @@ public class JobTests : GameTest
     [Fact]
     public void Oxygen()
     {
-        Run("tap GameManager TestModePlayLevel TestClassicLevel6", "touch L_6PlaceToBreathe1", "leave L_6PlaceToBreathe1", "wait 2");
+        Run("tap GameManager TestModePlayLevel TestClassicLevel6", "wait 0.1", "touch L_6PlaceToBreathe1", "leave L_6PlaceToBreathe1", "wait 2");
         PlayerOxygenBar oxygen = Player.GetComponent<PlayerOxygenBar>();
         Assert.Equal(0.8f, oxygen.oxygenLeft, 2);
         Assert.Equal(0.8f, Get<Image>("OxygenBar").fillAmount, 2);
-        Run("touch L_6PlaceToBreathe1");
+        Run("touch L_6PlaceToBreathe1", "wait 12");
         Assert.Equal(1f, oxygen.oxygenLeft);
+        Assert.Equal(15, LivesManager.instance.currentLives);
         Run("leave L_6PlaceToBreathe1", "wait 10.1");
         Assert.True(Printed("[analytics] Game Over type=No oxygen"));
         Assert.Equal(14, LivesManager.instance.currentLives);

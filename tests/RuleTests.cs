@@ -182,7 +182,7 @@ public class RuleTests : GameTest
     [Fact]
     public void OxygenRunsOutOnce()
     {
-        Run("tap GameManager TestModePlayLevel TestClassicLevel6", "touch L_7DecrementOxygen", "leave L_7DecrementOxygen", "wait 10.1");
+        Run("tap GameManager TestModePlayLevel TestClassicLevel6", "wait 0.1", "touch L_7DecrementOxygen", "leave L_7DecrementOxygen", "wait 10.1");
         Assert.Equal(14, LivesManager.instance.currentLives);
         Assert.True(Player.dead);
         Run("wait 0.5");
