@@ -51,6 +51,7 @@ public class Host
                 case "tap": Tap(words[1], words[2], words.Length > 3 ? words[3] : null); break;
                 case "touch": Touch(words[1], words.Length > 2 ? words[2] : null); break;
                 case "leave": Leave(words[1]); break;
+                case "set": Set(words[1], words[2], words[3]); break;
                 case "key": Engine.HeldKeys.Add(Key(words[1])); break;
                 case "unkey": Engine.HeldKeys.Remove(Key(words[1])); break;
                 case "wait": Wait(float.Parse(words[1], CultureInfo.InvariantCulture)); break;
@@ -84,14 +85,33 @@ public class Host
             if (m == null)
                 continue;
             ParameterInfo[] ps = m.GetParameters();
-            Engine.Call(mb, method, ps.Length == 0 ? null : new[] { Argument(arg, ps[0].ParameterType) });
+            Engine.Call(mb, method, ps.Length == 0 ? null : new[] { Argument(arg, ps[0].ParameterType, go) });
             called = true;
         }
         if (!called)
             throw new ArgumentException("no " + method + " on " + objectName);
     }
 
-    static object Argument(string arg, Type type)
+    /// <summary>An inspector value: FIELD of the scripts of OBJECT, VALUE read as a tap's ARG.</summary>
+    public void Set(string objectName, string field, string value)
+    {
+        GameObject go = Find(objectName) ?? throw new ArgumentException("no object " + objectName);
+        bool set = false;
+        foreach (MonoBehaviour mb in go.GetComponents<MonoBehaviour>())
+        {
+            FieldInfo f = mb.GetType().GetField(field);
+            if (f == null)
+                continue;
+            f.SetValue(mb, Argument(value, f.FieldType, go));
+            set = true;
+        }
+        if (!set)
+            throw new ArgumentException("no field " + field + " on " + objectName);
+    }
+
+    /// <summary>ARG as the type a method or field takes; a collision is one between the named
+    /// object and TARGET, as a contact would give it.</summary>
+    static object Argument(string arg, Type type, GameObject target)
     {
         if (arg == null)
             return type.IsValueType ? Activator.CreateInstance(type) : null;
@@ -106,6 +126,8 @@ public class Host
         if (type.IsEnum)
             return Enum.Parse(type, arg);
         GameObject go = Find(arg) ?? throw new ArgumentException("no object " + arg);
+        if (type == typeof(Collision2D))
+            return Collision(go.GetComponent<Collider2D>(), target.GetComponent<Collider2D>());
         return type == typeof(GameObject) ? go : (object)go.GetComponent(type);
     }
 
@@ -210,11 +232,11 @@ public class Host
             if (t.gameObject.activeSelf)
                 screens.Add(t.name);
         return string.Format(CultureInfo.InvariantCulture,
-            "world={0} level={1} lives={2} running={3} gameOver={4} timeScale={5} screens=[{6}] player={7}{8} velocity={9} controls={10} oxygen={11:0.###} message=\"{12}\" endText=\"{13}\"",
+            "world={0} level={1} lives={2} running={3} gameOver={4} timeScale={5} screens=[{6}] player={7}{8} velocity={9} controls={10} oxygen={11:0.###} message=\"{12}\" endText=\"{13}\" labels=[{14}]",
             gm.currentWorld, gm.currentLevel + 1, LivesManager.instance.currentLives, gm.gameRunning, gm.isGameOver, Time.timeScale,
             string.Join(",", screens), player.name, player.gameObject.activeInHierarchy ? player.position.ToString() : "(hidden)",
             player.GetComponent<Rigidbody2D>().velocity, pm.currentControls, player.GetComponent<PlayerOxygenBar>().oxygenLeft,
-            ui.genericMessagePanel.activeSelf ? ui.genericMessageText.text : "", gm.endText.text.Replace("\n", "\\n"));
+            ui.genericMessagePanel.activeSelf ? ui.genericMessageText.text : "", gm.endText.text.Replace("\n", "\\n"), string.Join(",", GUI.labels));
     }
 
     /// <summary>One object's state: active, position, and its components' values.</summary>
@@ -223,8 +245,8 @@ public class Host
         GameObject go = Find(name) ?? throw new ArgumentException("no object " + name);
         List<string> parts = new List<string>
         {
-            string.Format(CultureInfo.InvariantCulture, "{0} active={1} tag={2} position={3} rotation={4:0.#} children={5}",
-                go.name, go.activeInHierarchy, go.tag, go.transform.position, go.transform.eulerAngles.z, go.transform.childCount)
+            string.Format(CultureInfo.InvariantCulture, "{0} active={1} tag={2} position={3} rotation={4:0.#} scale={5} children={6}",
+                go.name, go.activeInHierarchy, go.tag, go.transform.position, go.transform.eulerAngles.z, go.transform.localScale, go.transform.childCount)
         };
         foreach (Component c in go.GetComponents<Component>())
         {

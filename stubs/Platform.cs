@@ -58,7 +58,7 @@ namespace UnityEngine
             {
                 string path = Environment.GetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH");
                 if (string.IsNullOrEmpty(path))
-                    path = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "TrapDungeons2");
+                    path = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "TrapPlatformer");
                 Directory.CreateDirectory(path);
                 return path;
             }

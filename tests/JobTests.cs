@@ -317,7 +317,7 @@ public class JobTests : GameTest
         Run("wait 0.1");
         byte[] png = File.ReadAllBytes(Path.Combine(folder, "123.png"));
         Assert.Equal(new byte[] { 137, 80, 78, 71 }, png.Take(4).ToArray());
-        Assert.True(Printed("EXTRA_TEXT=I Reached Level 1 in Trap Dungeons 2"));
+        Assert.True(Printed("EXTRA_TEXT=I Reached Level 1 in "));
         Assert.True(Printed("EXTRA_STREAM=file://" + folder + "/123.png"));
         Assert.False(Find("CharacterForSharing").activeSelf);
     }
@@ -344,8 +344,7 @@ public class JobTests : GameTest
         Assert.Contains("timeScale=0 screens=[Gameplay,Pause]", host.Show());
         Run("tap UIManager ResumeGame");
         Assert.Contains("timeScale=1 screens=[Gameplay]", host.Show());
-        GameManager.instance.usePauseOverride = true;
-        Run("tap GameManager OnApplicationPause true");
+        Run("set GameManager usePauseOverride true", "tap GameManager OnApplicationPause true");
         Assert.Equal(0f, AudioListener.volume);
         Assert.Equal(0f, Time.timeScale);
         Run("tap GameManager OnApplicationPause false");
@@ -360,7 +359,7 @@ public class JobTests : GameTest
         Assert.Contains("world=classic level=10", host.Show());
         Assert.Equal(PlayerManager.CurrentControls.submarine, Player.currentControls);
         Assert.Equal(new Vector3(-3f, 0, 0), Player.transform.position);
-        GameManager.instance.testModeOn = true;
+        Run("set GameManager testModeOn true");
         for (int i = 0; i < 16; i++)
             Die();
         Assert.True(GameManager.instance.gameRunning);
@@ -371,7 +370,7 @@ public class JobTests : GameTest
     public void OnScreenHelpers()
     {
         Run("tap GameManager SetupGame classic", "wait 0.2");
-        Assert.Contains("fps)", GUI.labels.Single());
+        Assert.Contains(" fps)]", host.Show());
         Assert.Equal(5, Get<SpriteRenderer>("Character1/Body").sortingOrder);
         Run("tap GameManager TestModePlayLevel TestClassicLevel6", "wait 0.1");
         Assert.True(Find("OxygenBar").activeSelf);

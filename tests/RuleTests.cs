@@ -62,8 +62,7 @@ public class RuleTests : GameTest
     {
         PlayerPrefs.SetString("RemoveAds", "Yes");
         Relaunch();
-        GameManager.instance.showAdsOnAllDevices = true;
-        Run("tap LivesManager UpdateLivesAfterIAP");
+        Run("set GameManager showAdsOnAllDevices true", "tap LivesManager UpdateLivesAfterIAP");
         Assert.Equal(15, LivesManager.instance.currentLives);
         Assert.True(Find("LivesBar15").activeSelf);
     }
@@ -258,8 +257,7 @@ public class RuleTests : GameTest
     [Fact]
     public void ResetAllPutsBackEveryLevelOfBothWorlds()
     {
-        GameManager.instance.testModeOn = true;
-        Run("tap GameManager SetupGame classic");
+        Run("set GameManager testModeOn true", "tap GameManager SetupGame classic");
         for (int level = 0; level < SceneBuilder.ClassicLevels; level++)
         {
             Die();
@@ -326,6 +324,9 @@ public class RuleTests : GameTest
         Run("tap GameManager CrouchButtonDown");
         GameObject ball = Find("PongBall(Clone)");
         Assert.Equal(new Vector2(1f, 3f), ball.GetComponent<Rigidbody2D>().velocity);
+        Run("tap PongBall(Clone) OnCollisionEnter2D PongBrick2");
+        Assert.False(Get<SpriteRenderer>("PongBrick2").enabled);
+        Assert.False(Get<BoxCollider2D>("PongBrick2").enabled);
         Run("tap GameManager JumpButtonDown");
         Assert.Equal(LayerMask.NameToLayer("DoesntCollideWithPlayer"), platform.layer);
         Run("touch PongBall(Clone)", "wait 0.2");
@@ -334,6 +335,8 @@ public class RuleTests : GameTest
         Run("wait 1");
         Assert.Equal(0, platform.layer);
         Assert.Equal(new Vector3(-2.222f, 1.271f, 0), platform.transform.localPosition);
+        Assert.True(Get<SpriteRenderer>("PongBrick2").enabled);
+        Assert.True(Get<BoxCollider2D>("PongBrick2").enabled);
     }
     [Fact]
     public void PressingButtonsLatchOrToggle()
