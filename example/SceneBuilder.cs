@@ -82,6 +82,7 @@ public static class SceneBuilder
         GameObject explosion = Prefab("Explosion", "BombExplosion", typeof(BoxCollider2D));
         explosion.GetComponent<BoxCollider2D>().isTrigger = true;
         GameObject ball = Prefab("Ball", "Obstacle", typeof(Animation), typeof(Rigidbody2D), typeof(BoxCollider2D));
+        ball.GetComponent<BoxCollider2D>().isTrigger = true;
 
         BuildCanvasAndWorld(ui, lives, share, atm, pongBall, bomb, explosion, ball);
         Fill();
@@ -317,7 +318,7 @@ public static class SceneBuilder
         target.transform.localPosition = target.startPos = new Vector3(0, 1.5f, 0);
         target.moveSpeed = 3f;
         target.rotateSpeed = 360f;
-        MoveObjectTowardsPosition spikeLeft = Place(atm, "level3Objects.spikeLeft").GetComponent<MoveObjectTowardsPosition>();
+        MoveObjectTowardsPosition spikeLeft = Hazard(Place(atm, "level3Objects.spikeLeft", typeof(BoxCollider2D)), "Obstacle").GetComponent<MoveObjectTowardsPosition>();
         spikeLeft.speed = 2f;
         spikeLeft.transform.localPosition = new Vector3(-3.852f, 0.388f, 0f);
         Transform wall = Place(atm, "level4Objects.fallingWallAnim").transform;
@@ -353,18 +354,18 @@ public static class SceneBuilder
         cannon.rightMostPos = Obj("CannonRightMost", classic.GetChild(6)).transform;
         cannon.rightMostPos.localPosition = new Vector3(4.5f, 0, 0);
         cannon.bulletToFire = Prefab("CannonBullet", "Obstacle", typeof(Rigidbody2D), typeof(BoxCollider2D), typeof(CannonBulletScript));
+        cannon.bulletToFire.GetComponent<BoxCollider2D>().isTrigger = true;
         cannon.bulletToFire.GetComponent<Rigidbody2D>().bodyType = RigidbodyType2D.Kinematic;
         CannonBulletScript bullet = cannon.bulletToFire.GetComponent<CannonBulletScript>();
         bullet.bulletUpMoveSpeed = 2f;
         bullet.bulletMoveRightSpeed = 3f;
         bullet.deathRotateSpeed = 300f;
-        GameObject spikes = Obj("Spikes", cannon.bulletToFire.transform, typeof(Animation), typeof(BoxCollider2D));
-        spikes.GetComponent<BoxCollider2D>().isTrigger = true;
+        GameObject spikes = Hazard(Obj("Spikes", cannon.bulletToFire.transform, typeof(Animation), typeof(BoxCollider2D)), "Obstacle");
         spikes.AddComponent<TellDadToFall>();
 
         Place(atm, "level8Objects.platformThatRotates").GetComponent<RotateWhenNotGrounded>().rotateSpeed = 45f;
         Place(atm, "level8Objects.brickSpikeFall");
-        AnimateExtraLongSpike longSpike = Place(atm, "level9Objects.extraLongSpike").AddComponent<AnimateExtraLongSpike>();
+        AnimateExtraLongSpike longSpike = Hazard(Place(atm, "level9Objects.extraLongSpike", typeof(BoxCollider2D)), "Obstacle").AddComponent<AnimateExtraLongSpike>();
         longSpike.moveSpeedLeft = 3f;
         longSpike.moveSpeedRight = 1.5f;
         longSpike.transform.position = new Vector3(-0.723f, 0.8836533f, 0f);
@@ -376,7 +377,7 @@ public static class SceneBuilder
         rotating.AddComponent<RotateBlockAroundBrick>().brick = still.transform;
         PressingButton("PressingButton", newWorld.GetChild(4));
 
-        SpikeBallMoveTowardsPlayer spikeBall = Place(atm, "w1Level8Objects.spikeBallMoveAnim").AddComponent<SpikeBallMoveTowardsPlayer>();
+        SpikeBallMoveTowardsPlayer spikeBall = Hazard(Place(atm, "w1Level8Objects.spikeBallMoveAnim", typeof(BoxCollider2D)), "SpikeBall").AddComponent<SpikeBallMoveTowardsPlayer>();
         spikeBall.transform.position = new Vector3(-1.122f, -0.528f, 0f);
         spikeBall.speed = 1.5f;
         spikeBall.rotateSpeed = 360f;
@@ -385,9 +386,9 @@ public static class SceneBuilder
         submarine.GetComponent<BoxCollider2D>().isTrigger = true;
         Place(atm, "w1Level9Objects.scrollCameraObject", typeof(BoxCollider2D)).GetComponent<ScrollCameraAndCollider>().scrollSpeed = 0.5f;
 
-        GameObject breaking = Place(atm, "w1Level10Objects.bricksThatBreakParent");
-        for (int i = 0; i < 3; i++)
-            Obj("BreakingTile" + (i + 1), breaking.transform, typeof(BoxCollider2D)).AddComponent<BreakTiles>();
+        // The breaking tiles are the objects that the level's reset turns back on.
+        foreach (string tile in new[] { "bricksThatBreakParent", "bricksThatBreakParent1" })
+            Place(atm, "w1Level10Objects." + tile, typeof(BoxCollider2D)).AddComponent<BreakTiles>();
 
         W1Level11(atm);
         W1L13PlatMove plat = Place(atm, "w1Level13Objects.w1L13PlatMove", typeof(BoxCollider2D)).GetComponent<W1L13PlatMove>();
@@ -446,7 +447,7 @@ public static class SceneBuilder
         fireStick.forceX = 150;
         fireStick.forceY = 150;
         for (int i = 0; i < 7; i++)
-            Obj("FireBall" + (i + 1), fireStick.transform, typeof(Rigidbody2D), typeof(BoxCollider2D)).tag = "Obstacle";
+            Hazard(Obj("FireBall" + (i + 1), fireStick.transform, typeof(Rigidbody2D), typeof(BoxCollider2D)), "Obstacle");
         fireStick.ResetFireStick();
         Place(atm, "w2Level13Objects.brickFallToFireBallAnim").AddComponent<AnimationEventsHandler>();
 
@@ -587,6 +588,14 @@ public static class SceneBuilder
             finish.transform.localPosition = new Vector3(4.5f, 0, 0);
         }
         level.gameObject.SetActive(active);
+    }
+
+    /// <summary>A hazard the player meets: a trigger with the tag the game checks.</summary>
+    static GameObject Hazard(GameObject go, string tag)
+    {
+        go.tag = tag;
+        go.GetComponent<BoxCollider2D>().isTrigger = true;
+        return go;
     }
 
     static GameObject Box(string name, Transform parent, Vector3 position, Vector2 size)

@@ -207,6 +207,8 @@ public class JobTests : GameTest
         float y = bullet.transform.position.y;
         Run("wait 0.2");
         Assert.NotEqual(y, bullet.transform.position.y);
+        Run("touch CannonBullet(Clone)", "wait 1");
+        Assert.Contains("level=7 lives=14 running=True", host.Show());
     }
 
     [Fact]

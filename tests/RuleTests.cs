@@ -459,9 +459,11 @@ public class RuleTests : GameTest
         Run("tap GameManager TestModePlayLevel TestClassicLevel10", "touch L_10StartDroppingBombs GameTrigger", "wait 1.6",
             "tap Bomb(Clone) OnTriggerEnter2D ClassicLevel10/LeftWall", "wait 0.1");
         Assert.Null(Host.FindActive("Bomb(Clone)"));
-        Run("tap w1Level10Objects.bricksThatBreakParent/BreakingTile1 OnTriggerEnter2D Explosion(Clone)");
-        Assert.False(Find("w1Level10Objects.bricksThatBreakParent/BreakingTile1").activeSelf);
-        Assert.True(Find("w1Level10Objects.bricksThatBreakParent/BreakingTile2").activeSelf);
+        Run("tap w1Level10Objects.bricksThatBreakParent OnTriggerEnter2D Explosion(Clone)");
+        Assert.False(Find("w1Level10Objects.bricksThatBreakParent").activeSelf);
+        Assert.True(Find("w1Level10Objects.bricksThatBreakParent1").activeSelf);
+        Run("touch Saw Obstacle", "wait 1.2", "leave Saw");
+        Assert.True(Find("w1Level10Objects.bricksThatBreakParent").activeSelf);
 
         // The spike from the left runs at the player and stops there.
         Run("tap UIManager ReloadGame", "tap GameManager SetupGame classic");
