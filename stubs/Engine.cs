@@ -111,19 +111,18 @@ namespace StandIn
 
         static List<MonoBehaviour> Behaviours()
         {
+            // An object whose Destroy is already due neither starts nor updates.
+            HashSet<GameObject> doomed = new HashSet<GameObject>();
+            foreach (var d in destroys)
+                if (d.Key is GameObject g && d.Value <= Time.time + 1e-5f)
+                    doomed.Add(g);
             List<MonoBehaviour> list = new List<MonoBehaviour>();
             foreach (GameObject go in objects)
-                if (go.activeInHierarchy && !Doomed(go))
+                if (go.activeInHierarchy && !doomed.Contains(go))
                     foreach (Component c in go.components)
                         if (c is MonoBehaviour mb)
                             list.Add(mb);
             return list;
-        }
-
-        /// <summary>Whether a Destroy of the object is already due: it neither starts nor updates.</summary>
-        static bool Doomed(GameObject go)
-        {
-            return destroys.Exists(d => d.Key == (object)go && d.Value <= Time.time + 1e-5f);
         }
 
         static void Run(List<MonoBehaviour> live, string message)
