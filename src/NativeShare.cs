@@ -61,6 +61,8 @@ public class NativeShare : MonoBehaviour {
 		imagePath = screenShotPath; 
 		ShareImage();
 		characterForSharing.SetActive(false);
+		Destroy(tempSprite);
+		Destroy(_screenShot);
 
 	}
 

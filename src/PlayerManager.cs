@@ -471,7 +471,6 @@ public class PlayerManager : MonoBehaviour
         // Mirror the tilt when child 3 faces left, so nose-up stays nose-up in either direction.
         if (transform.GetChild(3).localScale.x < 0)
             submarineTargetAngle = -submarineTargetAngle;
-        transform.rotation = Quaternion.Euler(0f, 0f, submarineTargetAngle);
         Quaternion target = Quaternion.Euler(0f, 0f, submarineTargetAngle);
         transform.rotation = Quaternion.Slerp(transform.rotation, target, Time.deltaTime * 6);
     }

@@ -79,7 +79,7 @@ public class JobTests : GameTest
         Run("touch SubmarineDock Submarine", "tap GameManager JumpButtonDown", "wait 0.5", "tap GameManager JumpButtonUp");
         Assert.Equal(PlayerManager.CurrentControls.submarine, Player.currentControls);
         Assert.InRange(Player.transform.position.y, 0.7f, 0.8f);
-        Assert.Equal(30f, Player.transform.eulerAngles.z, 1);
+        Assert.Equal(28.7f, Player.transform.eulerAngles.z, 1);
         Run("wait 1.1");
         Assert.Equal(1, Find("Bombs").transform.childCount);
 
