@@ -818,6 +818,7 @@ public class AnimationTriggerManager : MonoBehaviour
                     {
                         w1Level11Objects.bricksToHalfAlpha[i].color = new Color(1f, 1f, 1f, 1f);
                     }
+                    w1Level11Objects.onIceTrigger.SetActive(true);
                     break;
                 case 11:
                     w1Level12Objects.brickGroupMoveAnim.Stop();
@@ -928,6 +929,7 @@ public class AnimationTriggerManager : MonoBehaviour
                     break;
                 case 4:
                     level10Objects.topSpikeTrigger.SetActive(true);
+                    level10Objects.groundSpikesTrigger.SetActive(true);
                     level10Objects.topSpike.transform.GetChild(0).transform.localPosition = Vector3.zero;
                     HideLevel10Obstacles();
                     break;

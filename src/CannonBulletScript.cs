@@ -115,6 +115,7 @@ public class CannonBulletScript : MonoBehaviour
         if (falling)
             return;
         moveSideWays = false;
+        moveUpwards = false;
         // The body must be dynamic before AddForce, or the impulse does nothing.
         GetComponent<Rigidbody2D>().bodyType = RigidbodyType2D.Dynamic;
         falling = true;
@@ -124,6 +125,7 @@ public class CannonBulletScript : MonoBehaviour
 
     void StartMovingRight()
     {
-        moveSideWays = true;
+        // A bullet that has already fallen keeps falling.
+        moveSideWays = !falling;
     }
 }

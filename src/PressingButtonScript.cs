@@ -60,6 +60,7 @@ public class PressingButtonScript : MonoBehaviour
     public void ResetButton()
     {
         played = false;
+        boxCollider2D.enabled = true;
         // Moves the first child back to its raised local height of 0.35.
         transform.GetChild(0).transform.localPosition = new Vector3(0, 0.35f, 0);
     }

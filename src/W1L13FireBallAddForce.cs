@@ -17,14 +17,14 @@ public class W1L13FireBallAddForce : MonoBehaviour
         transform.GetChild(0).GetComponent<Rigidbody2D>().AddForce(new Vector2(forceX, forceY), ForceMode2D.Force);
         for(int x = 1; x < transform.childCount; x++)
         {
-            // forceX and forceY are overwritten here. Each later child therefore draws from 90 up
-            // to the previous child's value, with a random horizontal sign.
-            forceX = Random.Range(90.0f, forceX);
-            forceY = Random.Range(90.0f, forceY);
+            // Each later child draws from 90 up to the inspector force, with a random horizontal
+            // sign; the inspector fields are left as they are.
+            float childForceX = Random.Range(90.0f, forceX);
+            float childForceY = Random.Range(90.0f, forceY);
             int y = Random.Range(0, 2);
-            forceX = y == 1 ? forceX : -forceX;
+            childForceX = y == 1 ? childForceX : -childForceX;
             transform.GetChild(x).GetComponent<Rigidbody2D>().bodyType = RigidbodyType2D.Dynamic;
-            transform.GetChild(x).GetComponent<Rigidbody2D>().AddForce(new Vector2(forceX, forceY), ForceMode2D.Force);
+            transform.GetChild(x).GetComponent<Rigidbody2D>().AddForce(new Vector2(childForceX, childForceY), ForceMode2D.Force);
         }
     }
 

@@ -172,7 +172,13 @@ public class JobTests : GameTest
     public void LevelTraps()
     {
         Run("tap GameManager SetupGame new");
-        for (int i = 0; i < 7; i++)
+        for (int i = 0; i < 4; i++)
+            Run("touch Finish", "wait 0.1");
+        Run("touch L10GroundSpikes GameTrigger");
+        Assert.True(Get<Animation>("level10Objects.groundSpike7").isPlaying);
+        Die();
+        Assert.True(Find("level10Objects.groundSpikesTrigger").activeSelf);
+        for (int i = 0; i < 3; i++)
             Run("touch Finish", "wait 0.1");
         Run("touch W2L8SpikeFromRightSide GameTrigger");
         Assert.True(Get<Animation>("w2Level8Objects.spikeFromRightSide").isPlaying);
@@ -207,6 +213,11 @@ public class JobTests : GameTest
         float y = bullet.transform.position.y;
         Run("wait 0.2");
         Assert.NotEqual(y, bullet.transform.position.y);
+        // A brick stops the rising bullet, and it does not slide right afterwards.
+        Run("tap CannonBullet(Clone) OnTriggerEnter2D PongBrick2");
+        Vector3 stopped = bullet.transform.position;
+        Run("wait 1.5");
+        Assert.Equal(stopped, bullet.transform.position);
         Run("touch CannonBullet(Clone)", "wait 1");
         Assert.Contains("level=7 lives=14 running=True", host.Show());
     }

@@ -169,6 +169,7 @@ public class RuleTests : GameTest
         }
         float eleven = Slide("L_11SetOnIce");
         float twelve = Slide("L_12SetOnIce");
+        Assert.True(Find("w1Level11Objects.onIceTrigger").activeSelf);
         Assert.InRange(eleven, 0.4f, 0.55f);
         Assert.InRange(twelve, 1f, 1.2f);
 
@@ -361,6 +362,7 @@ public class RuleTests : GameTest
         Assert.True(Get<PressingButtonScript>("PressingButtonW2L10").played);
         Die();
         Assert.False(Get<PressingButtonScript>("PressingButtonW2L10").played);
+        Assert.True(Get<BoxCollider2D>("PressingButtonW2L10").enabled);
     }
 
     [Fact]
@@ -489,5 +491,7 @@ public class RuleTests : GameTest
         Die();
         Assert.Equal(200f, stick.GetComponent<RotateCircularSpike>().rotateSpeed);
         Assert.Equal(RigidbodyType2D.Kinematic, stick.transform.GetChild(6).GetComponent<Rigidbody2D>().bodyType);
+        Run("tap w2Level13Objects.brickFallToFireBallAnim StopFireStickAndBreak");
+        Assert.Equal(new Vector2(3f, 3f), stick.transform.GetChild(0).GetComponent<Rigidbody2D>().velocity);
     }
 }
