@@ -1,4 +1,4 @@
-using Teltavel.Analytics;
+using UnityEngine.Analytics;
 using UnityEngine;
 
 public class W1L13PlatMove : MonoBehaviour

@@ -1,4 +1,4 @@
-using Teltavel.Analytics;
+using UnityEngine.Analytics;
 using UnityEngine;
 
 public class W2L14MovingStar : MonoBehaviour
