@@ -1495,7 +1495,7 @@ public class AnimationTriggerManager : MonoBehaviour
         if (type.Contains("InstantiateMovingStar"))
         {
             // Spawns the star at a fixed world position and places it under the pipe-water object.
-            GameObject starToInstantiate = Instantiate(w2Level14Objects.movingStarPrefab, new Vector3(2.617f, 1.889f, 0f), Quaternion.identity) as GameObject;
+            GameObject starToInstantiate = Instantiate(w2Level14Objects.movingStarPrefab, new Vector3(2.617f, 1.889f, 0f), Quaternion.identity);
             starToInstantiate.transform.SetParent(w2Level14Objects.testPipeWater.transform);
             w2Level14Objects.activateMovingStarTrigger.SetActive(true);
             w2Level14Objects.instantiateMovingStarTrigger.SetActive(false);

@@ -604,10 +604,9 @@ public class GameManager : MonoBehaviour
         int length = 1;
         while (true)
         {
-            string tempStr = endText.text;
             // Reveals errorStr one more character each 0.1 s, so "Error!!!" takes 0.7 s to spell
             // out.
-            tempStr = errorStr.Substring(0, length);
+            string tempStr = errorStr.Substring(0, length);
             endText.text = tempStr;
             if (tempStr.Length == errorStr.Length)
             {
@@ -626,8 +625,7 @@ public class GameManager : MonoBehaviour
         int length = 1;
         while (true)
         {
-            string tempStr = endText.text;
-            tempStr = finalText.Substring(0, length);
+            string tempStr = finalText.Substring(0, length);
             endText.text = tempStr;
             if (tempStr.Length == finalText.Length)
             {
