@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>One short test for each job of the game (shared/JOBS.md), named after it.</summary>
+/// <summary>One short test for each thing the game does, named after it.</summary>
 public class JobTests : GameTest
 {
     [Fact]
